@@ -1501,8 +1501,8 @@ public class Main_script : MonoBehaviour
 	       {
 	      if(GUI.Button(new Rect(Screen.width/2+60,Screen.height-50,90,50),"Raise",myButtonStyle))
 	     {
-	          // The slider value replaces my_bet instead of adding to it, and all of it is taken
-	          // from balance.
+	          // The slider value is the new total: the chips already in are given back first.
+	          balance=balance+my_bet;
 	          my_bet=(int)repairOmeter; 
 	          balance=balance-my_bet;
 	          display_buttons = 0;
@@ -1611,6 +1611,7 @@ public class Main_script : MonoBehaviour
 	     {
 	if(GUI.Button(new Rect(Screen.width/2+60,Screen.height-50,90,50),"Bet",myButtonStyle))
 	     {
+	     balance=balance+my_bet;
 	     my_bet=(int)repairOmeter; 
 	     balance=balance-my_bet;
 	     display_buttons = 0;
@@ -1637,8 +1638,7 @@ public class Main_script : MonoBehaviour
        }
       else if(GUI.Button(new Rect(Screen.width/2+60,Screen.height-50,90,50),"All Inn",myButtonStyle))
 	     {
-	     // Here my_bet was 0 (v is 0 after a round reset), so all in is just the balance.
-	     my_bet=balance; 
+	     my_bet=my_bet+balance; 
 	     balance=0;
 	     game_fold=0;
 	     display_buttons = 0; 

@@ -79,6 +79,7 @@ public class c_buyPointsManager : MonoBehaviour
 		// the buy buttons showing and input unlocked.
 		if(c_globals.isRefreshButtonPressed)
 		{
+			postRefresh();
 			c_globals.isInputLocked=false;
 			c_globals.isRefreshButtonPressed = false;
 			g_refreshButton.renderer.enabled = false;

@@ -33,7 +33,7 @@ public class c_client : MonoBehaviour {
 			Connect();
 			c_globals.isConnectOn = false;
 		}
-		if(c_globals.isDisconnectOn){
+		if(c_globals.isDisconnectOn && g_isConnectionActive){
 			terminateConnection();
 			c_globals.isDisconnectOn = false;
 		}
@@ -68,8 +68,8 @@ public class c_client : MonoBehaviour {
 				print("connected");
 			}
 			catch(ArgumentException){
-				// Any failure to connect queues a disconnect request, which Update handles on the
-				// next frame.
+				// Any failure to connect raises the disconnect flag, which the lobby manager shows as
+				// the network error screen.
 				c_globals.isDisconnectOn = true;
 			}
 			catch(SocketException){

@@ -192,9 +192,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 			l_maxBuyin = g_buyOutArray[i];
 			c_roomClass[i] = new roomDetails("Holdem Poker",7,l_minBuyIn,l_maxBuyin,c_client.totalNoOfPlayers[i]);
 		}
-		// The contest reuses the range left over from the last loop pass, which is table 6 at 250
-		// to 1500, not table 7's entries.
-		c_roomClass[c_roomClass.Length-1] = new roomDetails("Sunday Contest",7,l_minBuyIn,l_maxBuyin,c_client.totalNoOfPlayers[7]);
+		c_roomClass[c_roomClass.Length-1] = new roomDetails("Sunday Contest",7,g_buyInArray[7],g_buyOutArray[7],c_client.totalNoOfPlayers[7]);
 	}
 
 	//init colliders

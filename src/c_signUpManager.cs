@@ -392,8 +392,8 @@ public class c_signUpManager : MonoBehaviour
 		}
 		else
 		{
-			// On a network error only the loading screen is hidden; g_isPostingData stays true, so
-			// sendLoginDataToServer will not post again.
+			g_isSignUpOn = true;
+			g_isPostingData = false;
 			hideLoadingScreen();
 		}
 	}

@@ -11,12 +11,7 @@ public class c_updateApplication : MonoBehaviour
     {
 
         string url = "http://cardroom.example/downloads/Texas HoldemPoker.apk";
-		
-		System.Diagnostics.Process process = new System.Diagnostics.Process
-        {
-            StartInfo = { FileName = url }
-        };
-        process.Start();
+		Application.OpenURL(url);
     }
 
     public void showUpdateWindow()

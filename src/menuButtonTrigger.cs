@@ -31,6 +31,12 @@ public class menuButtonTrigger : MonoBehaviour
                 c_globals.isChangePasswordPressed = true;
 
             }
+            else if (this.gameObject.name == "BackToLogin")
+            {
+                print(this.gameObject.name + " Pressed ...!");
+                c_globals.isBackToLoginPressed = true;
+
+            }
             else if (this.gameObject.name == "buttonNotification")
             {
                 print(this.gameObject.name + " Pressed ...!");

@@ -21,7 +21,7 @@ public class updateTrigger : MonoBehaviour
                     {
                         // event - ok button
 
-                        c_globals.isRefreshButtonPressed = true;
+                        c_globals.isUpdateButtonPressed = true;
                     }
                 }
             }
