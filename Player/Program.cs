@@ -17,11 +17,7 @@ public static class Program
 
 	public static int Main(string[] args)
 	{
-		StreamWriter output = new StreamWriter(Console.OpenStandardOutput());
-		output.AutoFlush = true;
-		Console.SetOut(output);
-		Host.Out = output;
-
+		Host.Out = Console.Out;
 		Scenes.Install();
 		Host.PrefsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".poker-client-prefs");
 		Host.LoadLevel(Scenes.Lobby);
@@ -40,31 +36,26 @@ public static class Program
 		reader.IsBackground = true;
 		reader.Start();
 
+		// Frames at about 30 a second; one command between two frames, so each tap or typing gets a
+		// frame of its own. The player ends when a script calls Application.Quit (the close
+		// button), or on quit / the end of the input, as when its window closes.
 		Stopwatch clock = Stopwatch.StartNew();
-		while (true)
+		while (!Host.QuitRequested)
 		{
 			Host.Frame();
-			if (Host.QuitRequested)
-			{
-				// A script called Application.Quit (the close button): the player ends.
-				return 0;
-			}
-			// One command between two frames, so each tap or typing gets a frame of its own.
 			string command;
-			if (commands.TryTake(out command) && !Run(command.TrimEnd('\r', '\n')))
+			if (!Host.QuitRequested && commands.TryTake(out command) && !Run(command.TrimEnd('\r', '\n')))
 			{
-				break;
+				Application.Quit();
+				Host.Frame();
 			}
 			double rest = FrameSeconds - clock.Elapsed.TotalSeconds;
-			if (rest > 0)
+			if (rest > 0 && !Host.QuitRequested)
 			{
 				Thread.Sleep(TimeSpan.FromSeconds(rest));
 			}
 			clock.Restart();
 		}
-		// As when the window closes: OnApplicationQuit (sockets closed) at the end of one more frame.
-		Application.Quit();
-		Host.Frame();
 		return 0;
 	}
 

@@ -2,7 +2,6 @@
 // table are built here in code, as Unity would load them from the project; the art is blank
 // placeholders (empty textures named after the asset, fonts and sounds without data).
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
