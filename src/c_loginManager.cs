@@ -334,6 +334,7 @@ public class c_loginManager : MonoBehaviour {
 			g_isPostingData=false;
 			g_ErrorMessage.renderer.enabled=true;
 			g_ErrorMessage.text="Connection Failure:";
+			g_isloginOn = true ;
 		}
 	}
 	////
