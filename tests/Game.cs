@@ -47,9 +47,17 @@ public sealed class Game : IDisposable
 		{
 			options.Quiet = true;
 			Server = new Server(options);
-			Server.Start();
+			StartServer();
 		}
 		Host.LoadLevel(0);
+	}
+
+	/// <summary>Starts the server (again after Stop); while another run on this machine holds one of its fixed ports, waits for it.</summary>
+	public void StartServer()
+	{
+		for (DateTime end = DateTime.Now.AddSeconds(60); ; System.Threading.Thread.Sleep(300))
+			try { Server.Start(); return; }
+			catch (Exception e) when ((e is IOException || e is System.Net.Sockets.SocketException) && DateTime.Now < end) { }
 	}
 
 	/// <summary>Runs frames until the condition holds; fails with the screen and log after the time.</summary>
