@@ -53,6 +53,7 @@ public class c_buyInManager : MonoBehaviour {
 
 		minAmount = l_minAmount;
 		maxAmount = l_maxAmount;
+		hSliderValue = l_minAmount;
 		g_amount.text = l_minAmount.ToString ();
 		g_bg.renderer.enabled = true;
 		g_isShowBuyIn = true;

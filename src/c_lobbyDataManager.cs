@@ -126,6 +126,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 			// table 0, whose maximum is 100, is allowed, but table 1 with 150 is not.
 			if(c_globals.points < c_globals.maxAmount){
 				IsInsuffBalance = true;
+				c_globals.isGameSelected = false;
 				g_InsuffWarnObj.SetActive(true);
 				c_globals.minAmount = 0;
 				c_globals.maxAmount = 0;

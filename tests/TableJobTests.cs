@@ -69,7 +69,7 @@ public class TableJobTests
 	{
 		using Game game = new Game(new ServerOptions());
 		Account account = game.LogInNew("ann", 5000);
-		game.Tap("0");
+		game.Tap("3");
 		game.Tap("PlayButton");
 		game.Tap("buyInOkButton");
 		game.Until(() => Seated);
