@@ -29,7 +29,7 @@ public class ChipTests
 		Assert.Equal(bet, table.Main.my_bet);
 		JsonObject sent = table.Sent();
 		Assert.Equal(("Bet", status, bet, balance), ((string)sent["Action"], (string)sent["Betstatus"], (int)sent["my_bet"], (int)sent["Total_value"]));
-		Assert.Equal(balance.ToString(), TableLink.Text("Balance1"));
+		Assert.Equal(balance.ToString(), Game.Text("Balance1"));
 		Assert.False(TableLink.Gui("Fold"));
 		Assert.True(table.SentNothing);
 	}

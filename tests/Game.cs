@@ -3,8 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -72,6 +74,15 @@ public sealed class Game : IDisposable
 	}
 
 	public string Screen => Host.Screen();
+
+	/// <summary>The texts shown by TextMeshes of that name, or at that world position ("x, y"), in the listing's order.</summary>
+	public static string[] Texts(string nameOrPosition) =>
+		Regex.Matches(Host.Screen(), "^text \"(.*?)\" at \\((.*?)\\).* \"(.*)\"$", RegexOptions.Multiline)
+			.Where(match => match.Groups[1].Value == nameOrPosition || match.Groups[2].Value.StartsWith(nameOrPosition + ","))
+			.Select(match => match.Groups[3].Value).ToArray();
+
+	/// <summary>The first text shown by that name or at that position, or null.</summary>
+	public static string Text(string nameOrPosition) => Texts(nameOrPosition).FirstOrDefault();
 
 	public void Tap(string name)
 	{

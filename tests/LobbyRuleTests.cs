@@ -16,7 +16,7 @@ public class LobbyRuleTests
 		game.LogInNew("ann", 1000);
 		game.Tap("5");
 		game.Tap("PlayButton");
-		Assert.Equal("200", Text(game, "BuyInAmount"));
+		Assert.Equal("200", Game.Text("BuyInAmount"));
 		game.Tap("buyInOkButton");
 		Assert.Equal(800, c_globals.points);
 	}

@@ -16,7 +16,7 @@ public class TableJobTests
 		using Game game = new Game(new ServerOptions());
 		game.LogInNew("ann", 5000);
 		game.Tap("Play For Fun");
-		game.Until(() => Seated && TableLink.Text("Name1") == "ann");
+		game.Until(() => Seated && Game.Text("Name1") == "ann");
 		Assert.Equal(1000, Table.balance + Table.my_bet);
 		Assert.Equal(8, c_globals.selectedGame);
 		Assert.Equal(1, game.Server.PlayerCounts()[8]);
@@ -36,19 +36,19 @@ public class TableJobTests
 		game.Tap("Play For Fun");
 		game.Until(() => TableLink.Gui("Call:10"));
 		string screen = game.Screen;
-		Assert.Equal("House", TableLink.Text("Name4"));
+		Assert.Equal("House", Game.Text("Name4"));
 		Assert.Matches("object \"card\\(Clone\\)\" at .* texture \"card13\"", screen);
 		Assert.Matches("object \"card\\(Clone\\)\" at .* texture \"card26\"", screen);
 		Assert.Contains("object \"SmallBlindIcon\" at (-280, -150, 0)", screen);
 		Assert.Contains("object \"BigBlindIcon\" at (-3, 170, 0)", screen);
 		Assert.Contains("object \"TimerSlider\" at (-250, -180, -1)", screen);
-		Assert.Equal(("10", "20", "990", "Pot: 30"), (TableLink.Text("ChipsValue1"), TableLink.Text("ChipsValue4"), TableLink.Text("Balance1"), TableLink.Text("GameStatus")));
+		Assert.Equal(("10", "20", "990", "Pot: 30"), (Game.Text("ChipsValue1"), Game.Text("ChipsValue4"), Game.Text("Balance1"), Game.Text("GameStatus")));
 
 		game.Tap("Call:10");
-		game.Until(() => TableLink.Text("LastAction1") == "Call" && TableLink.Text("ChipsValue1") == "20");
-		Assert.Equal("980", TableLink.Text("Balance1"));
+		game.Until(() => Game.Text("LastAction1") == "Call" && Game.Text("ChipsValue1") == "20");
+		Assert.Equal("980", Game.Text("Balance1"));
 		game.Until(() => TableLink.Gui("check"));
-		Assert.Equal("check", TableLink.Text("LastAction4"));
+		Assert.Equal("check", Game.Text("LastAction4"));
 		Assert.Matches("object \"card\\(Clone\\)\" at \\(-140, 30, -7\\) .* texture \"card4\"", game.Screen);
 		game.Tap("check");
 		game.Until(() => TableLink.Gui("Bet") && game.Screen.Contains("texture \"card7\""));
@@ -57,8 +57,8 @@ public class TableJobTests
 		Assert.Equal(960, Table.balance);
 		game.Tap("check");
 
-		game.Until(() => TableLink.Text("GameStatus") == "Game Over");
-		Assert.Equal(("ann", "Wins: 80", "1040"), (TableLink.Text("WinnerName"), TableLink.Text("WinnerAmount"), TableLink.Text("Balance1")));
+		game.Until(() => Game.Text("GameStatus") == "Game Over");
+		Assert.Equal(("ann", "Wins: 80", "1040"), (Game.Text("WinnerName"), Game.Text("WinnerAmount"), Game.Text("Balance1")));
 		Assert.Equal(1040, Table.balance);
 		Assert.False(TableLink.Shows("TimerSlider"));
 		Assert.Empty(Host.LastGui);

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -66,13 +65,6 @@ sealed class TableLink : IDisposable
 		listener.Stop();
 	}
 
-	/// <summary>The text the TextMesh object of that name shows, or null.</summary>
-	public static string Text(string name)
-	{
-		Match match = Regex.Match(Host.Screen(), "^text \"" + Regex.Escape(name) + "\" at .* \"(.*)\"$", RegexOptions.Multiline);
-		return match.Success ? match.Groups[1].Value : null;
-	}
-
 	public static bool Shows(string name) => Host.Screen().Contains("object \"" + name + "\"");
 
 	public static bool Gui(string name) => Host.LastGui.Exists(control => control.Name == name);
@@ -88,8 +80,8 @@ public class TableMessageTests
 			+ "'player3':1,'player_name_3':'bob','player_balance_3':'450','player_image_3':''");
 		Assert.Equal(2, table.Main.my_id);
 		Assert.Equal(5, table.Main.my_roomid);
-		Assert.Equal("ann", TableLink.Text("Name1"));
-		Assert.Equal("450", TableLink.Text("Balance3"));
+		Assert.Equal("ann", Game.Text("Name1"));
+		Assert.Equal("450", Game.Text("Balance3"));
 		Assert.True(TableLink.Shows("Players1") && TableLink.Shows("Players3"));
 		Assert.False(TableLink.Shows("Players2"));
 	}
@@ -100,8 +92,8 @@ public class TableMessageTests
 		using TableLink table = new TableLink();
 		table.Receive("Seated", "'your_id':0,'player1':1,'player_name_1':'ann','player_balance_1':'500'");
 		table.Receive("Players_list", "'player1':1,'player_name_1':'ann','player_balance_1':'500','player4':1,'player_name_4':'House','player_balance_4':'10000'");
-		Assert.Equal("House", TableLink.Text("Name4"));
-		Assert.Equal("10000", TableLink.Text("Balance4"));
+		Assert.Equal("House", Game.Text("Name4"));
+		Assert.Equal("10000", Game.Text("Balance4"));
 		Assert.True(TableLink.Shows("Players1") && TableLink.Shows("Players4"));
 	}
 
@@ -116,7 +108,7 @@ public class TableMessageTests
 		table.Deal(small, big, turn);
 		Assert.Equal(balance, table.Main.balance);
 		Assert.Equal(500 - balance, table.Main.my_bet);
-		Assert.Equal(balance.ToString(), TableLink.Text("Balance1"));
+		Assert.Equal(balance.ToString(), Game.Text("Balance1"));
 		Assert.True(TableLink.Gui(shown), shown + "\n" + Host.Screen());
 		Assert.False(TableLink.Gui(hidden), hidden + "\n" + Host.Screen());
 	}
@@ -130,11 +122,11 @@ public class TableMessageTests
 		table.Deal(0, 3, 5);
 		table.Receive("turn_change", $"'table_top':60,'last_player':{seat},'last_status':'{status}','last_balance':'940','last_betvalue':{bet},'turn':5,'total_bet':'Pot: 90'");
 		string number = (seat + 1).ToString();
-		Assert.Equal(status, TableLink.Text("LastAction" + number));
-		Assert.Equal("940", TableLink.Text("Balance" + number));
-		Assert.Equal(chips ? bet.ToString() : null, TableLink.Text("ChipsValue" + number));
+		Assert.Equal(status, Game.Text("LastAction" + number));
+		Assert.Equal("940", Game.Text("Balance" + number));
+		Assert.Equal(chips ? bet.ToString() : null, Game.Text("ChipsValue" + number));
 		Assert.Equal(chips, TableLink.Shows("Coins" + number));
-		Assert.Equal("Pot: 90", TableLink.Text("GameStatus"));
+		Assert.Equal("Pot: 90", Game.Text("GameStatus"));
 		Assert.Equal(60, table.Main.table_top_bet);
 	}
 
@@ -155,9 +147,9 @@ public class TableMessageTests
 		Assert.Matches($"object \"card\\(Clone\\)\" at \\({x}, 30, -7\\) .* texture \"card{card}\"", Host.Screen());
 		Assert.Equal(0, table.Main.my_bet);
 		Assert.Equal(0, table.Main.table_top_bet);
-		Assert.Null(TableLink.Text("ChipsValue1"));
-		Assert.Equal("480", TableLink.Text("Balance1"));
-		Assert.Equal("Pot: 40", TableLink.Text("GameStatus"));
+		Assert.Null(Game.Text("ChipsValue1"));
+		Assert.Equal("480", Game.Text("Balance1"));
+		Assert.Equal("Pot: 40", Game.Text("GameStatus"));
 		Assert.True(control == null ? Host.LastGui.Count == 0 : TableLink.Gui(control), Host.Screen());
 	}
 
@@ -182,9 +174,9 @@ public class TableMessageTests
 		using TableLink table = new TableLink();
 		table.Deal(0, 3, 0);
 		table.Receive("show_card", "'card1':2,'card2':15,'winner_card':3,'won_player':'House','win_amount':'60','win_combination':'High card 3','addbalance0':480");
-		Assert.Equal("House", TableLink.Text("WinnerName"));
-		Assert.Equal("Wins: 60", TableLink.Text("WinnerAmount"));
-		Assert.Equal("High card 3", TableLink.Text("GameStatus"));
+		Assert.Equal("House", Game.Text("WinnerName"));
+		Assert.Equal("Wins: 60", Game.Text("WinnerAmount"));
+		Assert.Equal("High card 3", Game.Text("GameStatus"));
 		Assert.Contains("object \"WinnerPlane\" at (-45, 240, -2)", Host.Screen());
 		Assert.Matches("object \"card\\(Clone\\)\" at \\(80, 240, -9\\) .* texture \"card2\"", Host.Screen());
 		Assert.Matches("object \"card\\(Clone\\)\" at \\(40, 240, -10\\) .* texture \"card15\"", Host.Screen());
@@ -199,7 +191,7 @@ public class TableMessageTests
 		table.Receive("show_split", "'card11':13,'card12':26,'card41':39,'card42':52,'win_combination':'Split pot, high card A','addbalance0':500");
 		Assert.Matches("object \"card\\(Clone\\)\" at \\(-330, -200, -9\\) .* texture \"card13\"", Host.Screen());
 		Assert.Matches("object \"card\\(Clone\\)\" at \\(40, 240, -10\\) .* texture \"card52\"", Host.Screen());
-		Assert.Equal("Split pot, high card A", TableLink.Text("GameStatus"));
+		Assert.Equal("Split pot, high card A", Game.Text("GameStatus"));
 		Assert.False(TableLink.Shows("TimerSlider"));
 	}
 
@@ -213,11 +205,11 @@ public class TableMessageTests
 		table.Receive("Seated", "'your_id':0,'player1':1,'player_name_1':'ann','player_balance_1':'500','player4':1,'player_name_4':'bob','player_balance_4':'300'");
 		table.Deal(0, 3, 0);
 		table.Receive("Disconnect", $"'disconnect_id':3,'game_end':'{gameEnd}'");
-		Assert.Null(TableLink.Text("Name4"));
-		Assert.Null(TableLink.Text("Balance4"));
+		Assert.Null(Game.Text("Name4"));
+		Assert.Null(Game.Text("Balance4"));
 		Assert.False(TableLink.Shows("Players4"));
-		Assert.Equal("ann", TableLink.Text("Name1"));
-		Assert.Equal(status, TableLink.Text("GameStatus"));
+		Assert.Equal("ann", Game.Text("Name1"));
+		Assert.Equal(status, Game.Text("GameStatus"));
 		Assert.Equal(buttons, TableLink.Gui("Fold"));
 	}
 
