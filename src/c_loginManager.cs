@@ -89,6 +89,8 @@ public class c_loginManager : MonoBehaviour {
 	{
 		if(c_globals.isLoginPressed)
 		{
+			// A typed login takes the place of a remembered one, and is remembered once it succeeds.
+			if (g_userName != string.Empty) isLoginOnce = string.Empty;
 			sendLoginDataToServer(g_userName,g_password);
 			if (isLoginOnce != "True") {
 				print (" 	isLoginOnce  ="+isLoginOnce);
@@ -207,7 +209,7 @@ public class c_loginManager : MonoBehaviour {
 	////////////////post data to web
 	private void postData(string l_userName,string l_password)
 	{
-		string url="http://game-server.example/index.php/data/login?";
+		string url="https://game-server.example/index.php/data/login?";
 		WWWForm form = new WWWForm();
 		form.AddField("username",l_userName);
 		form.AddField("password",l_password);
@@ -305,6 +307,7 @@ public class c_loginManager : MonoBehaviour {
 				}
 				else if(l_User_Status.InnerText=="Fail")
 				{
+					loadingPage.SetActive(false);
 					g_isPostingData=false;
 					c_globals.isLoginPressed=false;
 					g_ErrorMessage.renderer.enabled=true;
@@ -314,6 +317,7 @@ public class c_loginManager : MonoBehaviour {
 				}
 				else
 				{
+					loadingPage.SetActive(false);
 					g_isPostingData=false;
 					c_globals.isLoginPressed=false;
 					g_ErrorMessage.renderer.enabled=true;
@@ -324,12 +328,16 @@ public class c_loginManager : MonoBehaviour {
 			}
 			else
 			{
+				loadingPage.SetActive(false);
+				hideLoadingScreen();
 				g_isPostingData=false;
 				c_globals.isLoginPressed=false;
+				g_isloginOn = true ;
 			}
 		} 
 		else 
 		{
+			loadingPage.SetActive(false);
 			hideLoadingScreen();
 			g_isPostingData=false;
 			g_ErrorMessage.renderer.enabled=true;

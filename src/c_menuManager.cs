@@ -244,6 +244,8 @@ public class c_menuManager : MonoBehaviour
 		g_isLoginWindowOn=false;
 		g_isSignUpWindowOn=false;
 		g_isLobbyWindowOn=false;
+		g_isForgotPwdWindowOn=false;
+		g_isChangePwdWindowOn=false;
 	}
 	private  void initLobby()
 	{

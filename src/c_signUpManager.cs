@@ -302,7 +302,7 @@ public class c_signUpManager : MonoBehaviour
 
     bool isValidEmail(string l_email)
     {
-        Regex l_regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+        Regex l_regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
         Match l_match = l_regex.Match(l_email);
 
         if (l_match.Success)

@@ -5,6 +5,7 @@ public class c_textField : MonoBehaviour
     private bool g_isTextAreaOn = false;
     private Rect g_textAreaPos;
     private bool g_isPassword = false;
+    private int g_maxLength = 100;
     private string g_textField = string.Empty;
 
     void OnGUI()
@@ -13,11 +14,11 @@ public class c_textField : MonoBehaviour
         {
             if (!g_isPassword)
             {
-                g_textField = GUI.TextArea(g_textAreaPos, g_textField, 100, "label");
+                g_textField = GUI.TextArea(g_textAreaPos, g_textField, g_maxLength, "label");
             }
             else
             {
-                g_textField = GUI.PasswordField(g_textAreaPos, g_textField, "*"[0], "label");
+                g_textField = GUI.PasswordField(g_textAreaPos, g_textField, "*"[0], g_maxLength, "label");
 
             }
         }
@@ -27,6 +28,8 @@ public class c_textField : MonoBehaviour
     {
         g_isTextAreaOn = true;
         g_textAreaPos = l_rect;
+        g_isPassword = isPassword;
+        g_maxLength = maxLength;
 
         return g_textField;
     }

@@ -51,7 +51,7 @@ public class c_updateApplication : MonoBehaviour
 
             foreach (XmlNode l_version in l_user)
             {
-                float l_serverVersion = float.Parse(l_version.InnerText);
+                float l_serverVersion = float.Parse(l_version.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
 
                 if (l_serverVersion > c_globals.version)
