@@ -384,6 +384,7 @@ public class c_signUpManager : MonoBehaviour
 			else
 			{
 				// An empty reply is treated like an error reply, but no message is shown.
+				g_isSignUpOn = true;
 				g_isPostingData = false;
 				c_globals.isLoginPressed = false;
 				g_currentFocus = 0;
