@@ -46,11 +46,11 @@ public class c_cashierManager : MonoBehaviour {
 			resetCashier();
 			switch(c_globals.cashierButton){
 			case "BuyPoints":
-				displayBuyPoints();
 				// Setting these flags makes the next manageBuyPoints call open the payment page at
 				// once.
 				c_globals.isConfirmBuyPoints = true;
 				c_globals.isPaymentGateway = true;
+				displayBuyPoints();
 				break;
 			case "Transfer":
 				c_globals.isConfirmBuyCash = true;

@@ -274,6 +274,10 @@ public class c_lobbyManager : MonoBehaviour
         g_account.hideAccount();
         g_cashier.hideCashier();
         g_buyIn.hideBuyIn();
+        // The lobby flag stays on: its manager hides the insufficient-balance warning once it is
+        // closed, whichever screen it was left open over.
+        g_isAccountWindowOn = false;
+        g_isCashierWindowOn = false;
 
         for(int i=0;i<g_lobbyButtons.Length;i++)
         {

@@ -12,7 +12,7 @@ public class c_newsletterManager : MonoBehaviour
 
     /// <summary>
     /// The download is only started here, so g_imgNewsletter is usually still unset when it is
-    /// assigned below; displayNewsletter assigns it again once the download has finished.
+    /// assigned below; displayNewsletter assigns it again once the download has succeeded.
     /// </summary>
     public void initNewsletter()
     {
@@ -26,7 +26,7 @@ public class c_newsletterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Does nothing until getImage has finished. Width is fixed at 650 world units and height
+    /// Does nothing until getImage has the image. Width is fixed at 650 world units and height
     /// follows the image, so a 300-pixel-tall image gives a 650 by 300 quad.
     /// </summary>
     public void displayNewsletter()
@@ -55,8 +55,11 @@ public class c_newsletterManager : MonoBehaviour
     {
         yield return www;
 		
-        g_imgNewsletter = www.texture;
-		g_isNewsletterDownloaded = true;
+        if (www.error == null)
+        {
+            g_imgNewsletter = www.texture;
+            g_isNewsletterDownloaded = true;
+        }
    }
 
     /// <summary>

@@ -117,7 +117,7 @@ public class c_transferManager : MonoBehaviour
 
             // avatar Image Url
             XmlNode l_avatarUrl = l_doc.SelectSingleNode("data/avathar");
-            if (l_avatarUrl.InnerText != null)
+            if (l_avatarUrl != null && l_avatarUrl.InnerText != string.Empty)
             {
                 string imgUrl = l_avatarUrl.InnerText;
                 c_globals.playerImageURL = imgUrl;
