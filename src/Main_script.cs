@@ -125,7 +125,9 @@ public class Main_script : MonoBehaviour
 			
 			
 			print("Port No :" + c_globals.ports[c_globals.selectedGame]);
-            // The port comes from the selected game's entry in c_globals.ports.
+            // The port comes from the selected game's entry in c_globals.ports. A network error
+            // from an earlier table is cleared; the catch below sets it again.
+            isGameNetWorkError = false;
             tcpClient.Connect("poker-server.example", c_globals.ports[c_globals.selectedGame]);
 			serverStream = tcpClient.GetStream();
 			// connected=1 makes the next Update send Join_request. The reader thread starts only
@@ -169,11 +171,11 @@ public class Main_script : MonoBehaviour
 		{
 			
 			
+			c_globals.isResetting = true;
+			c_globals.isbackFromGame = true;
 			serverStream.Flush();
 			tcpClient.GetStream().Close();
 			tcpClient.Close();
-			c_globals.isResetting = true;
-			c_globals.isbackFromGame = true;
 		}
 		catch(Exception ex)
 		{
@@ -182,8 +184,8 @@ public class Main_script : MonoBehaviour
 		if(isDisconnect)
 		{
 			isDisconnect = false;
-			// Goes back to scene 0 only after the socket is closed and the reset flags are set for
-			// the lobby.
+			// Goes back to scene 0 after the reset flags are set for the lobby, and after the socket
+			// is closed when there was one.
 			Application.LoadLevel(0);
 		}
 	}
@@ -1714,27 +1716,71 @@ public class Main_script : MonoBehaviour
 
 
 	/// <summary>
-	/// Runs on a thread-pool thread for the whole session. It only hands each received chunk to
+	/// Runs on a thread-pool thread for the whole session. It only hands each received message to
 	/// decide_action, which sets fields; Update and OnGUI apply them on the main thread.
 	/// </summary>
 	public void getMessage(object stateInfo)
     {
+		// The messages come without delimiter, so what is read is kept until it holds a whole JSON
+		// object (braces inside strings do not count), and the rest waits for the next read. The
+		// decoder keeps a character that is split between two reads.
+		Decoder decoder = Encoding.UTF8.GetDecoder();
+		string returndata = string.Empty;
 		while(true)
 		{
 			Byte[] inStream = new Byte[tcpClient.ReceiveBufferSize];
 			// Read blocks until data arrives. A return of 0 means the server closed the stream,
-			// and the loop then ends for good with no reconnect.
-			int bytesRead = serverStream.Read(inStream, 0,tcpClient.ReceiveBufferSize);
+			// and the loop then ends for good with no reconnect. Closing the stream (disconnectServer,
+			// OnApplicationQuit) ends a waiting Read with an exception, which ends the loop too.
+			int bytesRead = 0;
+			try
+			{
+				bytesRead = serverStream.Read(inStream, 0,tcpClient.ReceiveBufferSize);
+			}
+			catch(Exception)
+			{
+			}
 			if(bytesRead <= 0)
 			{
 				break;
 			}
-			// Whatever one Read returned is decoded and parsed as one JSON text. Nothing here
-			// joins split messages or separates messages that arrive together.
-			string returndata = System.Text.Encoding.UTF8.GetString(inStream, 0, bytesRead);
-			// Only fields and flags are set from here. Unity objects are touched later in Update,
-			// which reads the flags on the main thread.
-			decide_action(returndata);
+			char[] chars = new char[decoder.GetCharCount(inStream, 0, bytesRead)];
+			decoder.GetChars(inStream, 0, bytesRead, chars, 0);
+			returndata += new string(chars);
+			int depth = 0;
+			int start = 0;
+			bool inString = false;
+			for(int i = 0; i < returndata.Length; i++)
+			{
+				char c = returndata[i];
+				if(inString)
+				{
+					if(c == '\\')
+					{
+						i++;
+					}
+					else if(c == '"')
+					{
+						inString = false;
+					}
+				}
+				else if(c == '"')
+				{
+					inString = true;
+				}
+				else if(c == '{')
+				{
+					depth++;
+				}
+				else if(c == '}' && --depth == 0)
+				{
+					// Only fields and flags are set from here. Unity objects are touched later in Update,
+					// which reads the flags on the main thread.
+					decide_action(returndata.Substring(start, i + 1 - start));
+					start = i + 1;
+				}
+			}
+			returndata = returndata.Substring(start);
 		}
     }
 	

@@ -88,5 +88,14 @@ public class TableJobTests
 		game.Tap("Play For Fun");
 		game.Until(() => TableLink.Shows("NetworkErrorWarningObj"));
 		Assert.Equal(1, Host.LoadedLevel);
+		// Back in the lobby, and the table server up again: the next table shows no network error.
+		game.Server.Stop();
+		game.Server.Options.Tables = true;
+		game.StartServer();
+		game.Tap("Lobby");
+		game.Until(() => c_menuManager.g_isLobbyWindowOn && game.Screen.Contains("\"Play For Fun\""));
+		game.Tap("Play For Fun");
+		game.Until(() => Seated);
+		Assert.False(TableLink.Shows("NetworkErrorWarningObj"));
 	}
 }

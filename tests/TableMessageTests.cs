@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -58,6 +59,9 @@ sealed class TableLink : IDisposable
 
 	public bool SentNothing => !peer.DataAvailable;
 
+	/// <summary>Raw bytes from the table server, as one write.</summary>
+	public void Write(byte[] bytes) => peer.Write(bytes);
+
 	public void Dispose()
 	{
 		Game.Dispose();
@@ -84,6 +88,22 @@ public class TableMessageTests
 		Assert.Equal("450", Game.Text("Balance3"));
 		Assert.True(TableLink.Shows("Players1") && TableLink.Shows("Players3"));
 		Assert.False(TableLink.Shows("Players2"));
+	}
+
+	/// <summary>The messages come without delimiter: two in one read, and one over two reads, cut inside a character.</summary>
+	[Fact]
+	public void MessagesAreTakenWholeHoweverTheyArrive()
+	{
+		using TableLink table = new TableLink();
+		byte[] bytes = Encoding.UTF8.GetBytes("{\"messsage\":\"Seated\",\"your_id\":0,\"player1\":1,\"player_name_1\":\"ann\",\"player_balance_1\":\"500\"}"
+			+ "{\"messsage\":\"Players_list\",\"player1\":1,\"player_name_1\":\"ann\",\"player_balance_1\":\"500\",\"player4\":1,\"player_name_4\":\"Zoë\",\"player_balance_4\":\"300\"}");
+		int cut = Array.IndexOf(bytes, (byte)0xAB); // the second byte of ë
+		table.Write(bytes[..cut]);
+		Thread.Sleep(200);
+		table.Write(bytes[cut..]);
+		table.Game.Until(() => Game.Text("Name4") == "Zoë", 5);
+		Assert.Equal("ann", Game.Text("Name1"));
+		Assert.Equal("300", Game.Text("Balance4"));
 	}
 
 	[Fact]
