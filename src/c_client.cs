@@ -12,7 +12,7 @@ using System.Collections.Generic;
 public class c_client : MonoBehaviour {
 
 	NetworkStream g_clientStream;
-	TcpClient g_client = new TcpClient();
+	TcpClient g_client;
 	bool g_isConnectionActive;
 	static Dictionary<string, int> PointsTableManager;
 	public static bool isUpdatePlayerFlag = false;
@@ -56,7 +56,9 @@ public class c_client : MonoBehaviour {
 	public void Connect(){
 		if(g_isConnectionActive == false){
 			try{
-				// Connect is blocking, so this call stalls the frame until it connects or throws.
+				// Connect is blocking, so this call stalls the frame until it connects or throws. Each
+				// connect takes a new client, since a closed one cannot connect again.
+				g_client = new TcpClient();
 				g_client.Connect ("lobby.game-server.example",c_globals.lobbyPort);
 				g_clientStream = g_client.GetStream ();
 				g_clientStream.Flush();
@@ -95,8 +97,9 @@ public class c_client : MonoBehaviour {
 
 	//execute the commands
 	void ExecuteCommand(string l_getData){
-		// Each received chunk is treated as one whole command, with fields split on '|'.
-		string[] request = l_getData.Split ("|"[0]);
+		// One whole command (see commandEnd), with fields split on '|'; a chat message keeps the
+		// '|' it holds.
+		string[] request = l_getData.Split (new char[]{'|'},3);
 		switch(request[0]){
 		case "Update":
 			string[] l_getPlayers = request[1].Split(","[0]);
@@ -109,9 +112,9 @@ public class c_client : MonoBehaviour {
 			isUpdatePlayerFlag = true;
 			break;
 		case "Chat":
-			c_globals.isMessageReceived = true;
 			c_globals.chatName = request[1];
 			c_globals.chatMessage = request[2];
+			c_globals.isMessageReceived = true;
 			break;
 		default:
 			break;
@@ -124,14 +127,52 @@ public class c_client : MonoBehaviour {
 	}
 	//reading the commands that sent from server
 	void ReadData(System.Object stateInfo) {
+		// What is read is kept until it holds whole commands; the decoder keeps a character that is
+		// split between two reads.
+		Decoder l_decoder = Encoding.UTF8.GetDecoder();
+		string l_retData = string.Empty;
 		while(g_isConnectionActive){
-			// A Read count of zero means the server closed the stream; the loop keeps reading
-			// while the flag stays set.
 			Byte[] l_readData = new Byte[g_client.ReceiveBufferSize];
-			int l_count = g_clientStream.Read(l_readData,0,g_client.ReceiveBufferSize);	
-			string l_retData = Encoding.UTF8.GetString(l_readData,0,l_count);
-			ExecuteCommand(l_retData);
+			int l_count = 0;
+			try{
+				l_count = g_clientStream.Read(l_readData,0,g_client.ReceiveBufferSize);
+			}
+			catch(Exception){
+				// terminateConnection closing the stream ends a waiting Read with an exception.
+			}
+			// A Read count of zero means the server closed the stream: the connection is closed
+			// here too, so that the next Connect opens a new one.
+			if(l_count == 0){
+				terminateConnection();
+				break;
+			}
+			char[] l_chars = new char[l_decoder.GetCharCount(l_readData,0,l_count)];
+			l_decoder.GetChars(l_readData,0,l_count,l_chars,0);
+			l_retData += new string(l_chars);
+			int l_end;
+			while((l_end = commandEnd(l_retData)) > 0){
+				ExecuteCommand(l_retData.Substring(0,l_end));
+				l_retData = l_retData.Substring(l_end);
+			}
 		}
+	}
+
+	/// <summary>
+	/// Where the first command of l_text ends, or -1 while it is not whole yet. Commands come
+	/// without delimiter, so one ends where the next "Update|" or "Chat|" starts; the last one is
+	/// whole once it has its fields: an Update its 16 counts, a Chat its name and a message. A
+	/// count or chat message cut between two reads cannot be told from a whole one.
+	/// </summary>
+	int commandEnd(string l_text){
+		for(int i=1;i<l_text.Length;i++){
+			if(string.CompareOrdinal(l_text,i,"Update|",0,7)==0 || string.CompareOrdinal(l_text,i,"Chat|",0,5)==0){
+				return i;
+			}
+		}
+		if((l_text.StartsWith("Update|") ? l_text.Split(","[0]).Length >= 16 : l_text.Split("|"[0]).Length >= 3) && !l_text.EndsWith(",") && !l_text.EndsWith("|")){
+			return l_text.Length;
+		}
+		return -1;
 	}
 
 	//send chat messages to server
@@ -198,9 +239,9 @@ public class c_client : MonoBehaviour {
 				}
 				//To download user image
 				System.Xml.XmlNode l_avatarUrl = l_doc.SelectSingleNode ("data/avathar");
-				// InnerText is an empty string rather than null when the node has no text, so this
-				// check passes even without an avatar URL.
-				if(l_avatarUrl.InnerText!=null){
+				// InnerText is an empty string rather than null when the node has no text, so a
+				// reply without an avatar URL starts no download.
+				if(l_avatarUrl.InnerText!=string.Empty){
 					string imgUrl = l_avatarUrl.InnerText;
 					c_globals.playerImageURL = imgUrl;
 					WWW wwwImg = new WWW(imgUrl);

@@ -17,7 +17,7 @@ public class ServerOptions
 	public bool Tables { get; set; } = true;
 	/// <summary>No console line per request or message.</summary>
 	public bool Quiet { get; set; }
-	/// <summary>Pause after each socket message, since the scripts read one message per read.</summary>
+	/// <summary>Pause after each socket message, since the scripts apply what a message sets once a frame.</summary>
 	public int MessageDelayMs { get; set; } = 200;
 	/// <summary>How long the house player waits before it checks or calls.</summary>
 	public int HouseDelayMs { get; set; } = 1000;
