@@ -260,7 +260,7 @@ public class c_loginManager : MonoBehaviour {
 					}
 					loadingPage.SetActive(false);
 					XmlNode l_avatarUrl = l_doc.SelectSingleNode("data/image");
-					if(l_avatarUrl.InnerText!=null)
+					if(l_avatarUrl.InnerText!=string.Empty)
 					{
 						string imgUrl = l_avatarUrl.InnerText;
 						c_globals.playerImageURL=imgUrl;
