@@ -122,7 +122,7 @@ public class c_buyPointsManager : MonoBehaviour
 	{
 		g_points = c_globals.buyPointValue;
 		g_messageText.text = "Confirm Buying Points :"+ g_points.ToString();
-		((Component)g_messageText).renderer.enabled = true;
+		g_messageText.renderer.enabled = true;
 		c_globals.buyPointValue = 0;
 		hidePointsButtons ();
 		displayBackButton ();
@@ -137,7 +137,7 @@ public class c_buyPointsManager : MonoBehaviour
 		displayPointsButtons ();
 		c_globals.buyPointValue = 0;
 		c_globals.isBackBuyPoints = false;
-		((Component)g_messageText).renderer.enabled = false;
+		g_messageText.renderer.enabled = false;
 		g_message.renderer.enabled = false;
 	}
 	
@@ -249,8 +249,8 @@ public class c_buyPointsManager : MonoBehaviour
 		
 		Vector3 l_textPos = new Vector3 (-300, 40, -2);
 		g_messageText = (TextMesh)Instantiate (g_textMeshPrefab, l_textPos, Quaternion.identity);
-		((Component)g_messageText).renderer.enabled = false;
-		((Component)g_messageText).transform.localScale = new Vector3 (5f, 5f, 5f);
+		g_messageText.renderer.enabled = false;
+		g_messageText.transform.localScale = new Vector3 (5f, 5f, 5f);
 		g_messageText.name = "Buy Points Message";
 	}
 	
@@ -293,7 +293,7 @@ public class c_buyPointsManager : MonoBehaviour
 		g_textMeshPrefab.fontSize = 50;
 		g_textMeshPrefab.alignment = TextAlignment.Center;
 		g_textMeshPrefab.anchor = TextAnchor.MiddleCenter;
-		((Component)g_textMeshPrefab).renderer.material = l_font.material;
+		g_textMeshPrefab.renderer.material = l_font.material;
 	}
 	
 	private GameObject initPrefab (GameObject l_prefab, Vector3 l_pos, Texture2D l_texture, string l_name)

@@ -11,17 +11,17 @@ public class c_cameraManager : MonoBehaviour
 	
 	public void Awake ()
 	{
-		((Component)g_mainCamera).camera.clearFlags = CameraClearFlags.SolidColor;
-		((Component)g_mainCamera).camera.isOrthoGraphic = true;
-		((Component)g_mainCamera).camera.orthographicSize = 300;
-		((Component)g_mainCamera).camera.rect = new Rect (0, 0, 1, 1);
-		((Component)g_mainCamera).camera.depth = -1;
+		g_mainCamera.clearFlags = CameraClearFlags.SolidColor;
+		g_mainCamera.isOrthoGraphic = true;
+		g_mainCamera.orthographicSize = 300;
+		g_mainCamera.rect = new Rect (0, 0, 1, 1);
+		g_mainCamera.depth = -1;
 		
-		((Component)g_dataCamera).camera.clearFlags = CameraClearFlags.Nothing;
-		((Component)g_dataCamera).camera.isOrthoGraphic = true;
-		((Component)g_dataCamera).camera.orthographicSize = 300;
-		((Component)g_dataCamera).camera.rect = new Rect (0.029f, 0.19f, .61f, .43f);
-		((Component)g_dataCamera).camera.depth = 0;
+		g_dataCamera.clearFlags = CameraClearFlags.Nothing;
+		g_dataCamera.isOrthoGraphic = true;
+		g_dataCamera.orthographicSize = 300;
+		g_dataCamera.rect = new Rect (0.029f, 0.19f, .61f, .43f);
+		g_dataCamera.depth = 0;
 	}
 	
 	public void manageCameraManager ()

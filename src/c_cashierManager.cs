@@ -32,8 +32,8 @@ public class c_cashierManager : MonoBehaviour {
 	}
 	
 	public void initCashierManager(){
-		g_buyPoints = base.gameObject.GetComponent<c_buyPointsManager>();
-		g_transfer = base.gameObject.GetComponent<c_transferManager>();
+		g_buyPoints = gameObject.GetComponent<c_buyPointsManager>();
+		g_transfer = gameObject.GetComponent<c_transferManager>();
 		g_buyPoints.initBuyPoints();
 		loadResources();
 		initCashierButtons();

@@ -27,14 +27,14 @@ public class c_chat : MonoBehaviour
 	
 	public void hideChat ()
 	{
-		((Component)name).renderer.enabled = false;
-		((Component)message).renderer.enabled = false;
+		name.renderer.enabled = false;
+		message.renderer.enabled = false;
 	}
 	
 	public void displayChat ()
 	{
-		((Component)name).renderer.enabled = true;
-		((Component)message).renderer.enabled = true;
+		name.renderer.enabled = true;
+		message.renderer.enabled = true;
 	}
 	
 	/// <summary>
@@ -47,7 +47,7 @@ public class c_chat : MonoBehaviour
 		message.fontSize = 17;
 		message.text = l_message;
 		
-		Bounds l_bounds = ((Component)message).renderer.bounds;
+		Bounds l_bounds = message.renderer.bounds;
 		print (" bounds = " + l_bounds.max.x + " Size = " + l_bounds.size.x + "Font size = " + message.fontSize);
 		if (l_bounds.size.x > 420)
 		{

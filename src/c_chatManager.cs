@@ -30,7 +30,7 @@ public class c_chatManager : MonoBehaviour
 		Vector3 l_chatPos = g_chatPos;
 		for (int l_arrayCount = 0; l_arrayCount < 4; l_arrayCount++) 
 		{
-			g_chat [l_arrayCount] = base.gameObject.AddComponent<c_chat> ();
+			g_chat [l_arrayCount] = gameObject.AddComponent<c_chat> ();
 			g_chat [l_arrayCount].initChat (g_prefab, g_textMeshPrefab, l_chatPos, g_avatarImage, string.Empty, string.Empty);
 			l_chatPos += new Vector3 (0, 50, 0);
 		}
@@ -137,14 +137,14 @@ public class c_chatManager : MonoBehaviour
 		g_textMeshPrefab = g_textGameObject.AddComponent<TextMesh> ();
 		Font l_font = Resources.Load ("Lobby/Fonts/AUBREY") as Font;
 		g_textMeshPrefab.font = l_font;
-		((Component)g_textMeshPrefab).renderer.material = l_font.material;
+		g_textMeshPrefab.renderer.material = l_font.material;
 		g_textMeshPrefab.characterSize = 1;
 		g_textMeshPrefab.lineSpacing = 0;
 		g_textMeshPrefab.fontSize = 20;
 		g_textMeshPrefab.alignment = TextAlignment.Left;
 		g_textMeshPrefab.anchor = TextAnchor.UpperLeft;
 		g_textMeshPrefab.color = Color.green;
-		((Component)g_textMeshPrefab).transform.localScale = new Vector3 (10, 10, 10);
+		g_textMeshPrefab.transform.localScale = new Vector3 (10, 10, 10);
 		// Destroy is deferred to the end of the frame, so initChat can still clone the template in
 		// the same call.
 		Destroy(g_textGameObject);

@@ -102,7 +102,7 @@ public class c_client : MonoBehaviour {
 		string[] request = l_getData.Split (new char[]{'|'},3);
 		switch(request[0]){
 		case "Update":
-			string[] l_getPlayers = request[1].Split(","[0]);
+			string[] l_getPlayers = request[1].Split(',');
 			for(int i=0;i<16;i++){
 				totalNoOfPlayers[i] = int.Parse(l_getPlayers[i]);
 				print("totalNoOfPlayers["+i+"]"+totalNoOfPlayers[i]);
@@ -169,7 +169,7 @@ public class c_client : MonoBehaviour {
 				return i;
 			}
 		}
-		if((l_text.StartsWith("Update|") ? l_text.Split(","[0]).Length >= 16 : l_text.Split("|"[0]).Length >= 3) && !l_text.EndsWith(",") && !l_text.EndsWith("|")){
+		if((l_text.StartsWith("Update|") ? l_text.Split(',').Length >= 16 : l_text.Split('|').Length >= 3) && !l_text.EndsWith(",") && !l_text.EndsWith("|")){
 			return l_text.Length;
 		}
 		return -1;

@@ -304,7 +304,7 @@ public class c_lobbyManager : MonoBehaviour
     private void loadTextMesh()
     {
         g_textGameObject = new GameObject("TextObject");
-        g_textMeshPrefab = g_textGameObject.AddComponent<TextMesh>() as TextMesh;
+        g_textMeshPrefab = g_textGameObject.AddComponent<TextMesh>();
         Font g_raspoutine = Resources.Load("Lobby/Fonts/Raspoutine") as Font;
         g_textMeshPrefab.font = g_raspoutine;
         g_textMeshPrefab.characterSize = 12;
@@ -338,7 +338,7 @@ public class c_lobbyManager : MonoBehaviour
         Vector3 l_buttonpos = g_lobbyButtonPos;
         for(int i=0;i<g_lobbyButtons.Length;i++)
         {
-            g_lobbyButtons[i] = gameObject.AddComponent<c_button>() as c_button;
+            g_lobbyButtons[i] = gameObject.AddComponent<c_button>();
             g_lobbyButtons[i].initButton(g_lobbyButtonPrefab, g_textMeshPrefab,l_buttonpos , g_imgButtonActive, g_imgButtonNormal, g_buttonText[i], g_buttonText[i]);
             // Buttons are laid out left to right from g_lobbyButtonPos, each step being the normal
             // button texture width plus g_buttonOffset. With a 100-wide texture the buttons start

@@ -126,8 +126,8 @@ public class c_signUpManager : MonoBehaviour
 
             g_username = GUI.TextArea(g_userNameRect, g_username, 25, "Label");
             g_email = GUI.TextArea(g_emailRect, g_email, 25, "Label");
-            g_password = GUI.PasswordField(g_passRect, g_password, "*"[0], 25, "Label");
-            g_rePassword = GUI.PasswordField(g_rePassRect, g_rePassword, "*"[0], 25, "Label");
+            g_password = GUI.PasswordField(g_passRect, g_password, '*', 25, "Label");
+            g_rePassword = GUI.PasswordField(g_rePassRect, g_rePassword, '*', 25, "Label");
         }
     }
 

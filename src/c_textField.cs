@@ -18,7 +18,7 @@ public class c_textField : MonoBehaviour
             }
             else
             {
-                g_textField = GUI.PasswordField(g_textAreaPos, g_textField, "*"[0], g_maxLength, "label");
+                g_textField = GUI.PasswordField(g_textAreaPos, g_textField, '*', g_maxLength, "label");
 
             }
         }

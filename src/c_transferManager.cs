@@ -30,7 +30,7 @@ public class c_transferManager : MonoBehaviour
     {
         if (c_globals.isConfirmBuyCash)
         {
-                UnityEngine.Application.OpenURL("http://cardroom.example/index.php/login/do_login");
+                Application.OpenURL("http://cardroom.example/index.php/login/do_login");
                
 
             g_refreshButton.renderer.enabled = true;
