@@ -29,7 +29,6 @@ public class Main_script : MonoBehaviour
 
 	public ParticleSystem g_particles;
 	public GameObject cards;
-	private Texture2D TempImage;
 
 	public Texture[] texture_array;
 
@@ -1661,8 +1660,6 @@ public class Main_script : MonoBehaviour
 		// off afterwards because game_fold is 0.
 		if(toggle_fold)
 		{
-		     my_bet=my_bet;
-		     balance=balance; 
 		     game_fold=0;
 		     display_buttons = 0; 
 		      Level Item = new Level();
@@ -1678,8 +1675,6 @@ public class Main_script : MonoBehaviour
 		}
 	     else if(GUI.Button(new Rect(Screen.width/2-140,Screen.height-50,90,50),"Fold",myButtonStyle))
 	     {
-	     my_bet=my_bet;
-	     balance=balance; 
 	     game_fold=0;
 	     display_buttons = 0; 
 	      Level Item = new Level();
@@ -3094,40 +3089,32 @@ public class Main_script : MonoBehaviour
 	switch (cardno)
 	{
 	case 0:
-	Vector3 position0=new Vector3(-370+pp,-200,-xx);
-	return position0;
+	return new Vector3(-370+pp,-200,-xx);
 	
 
 	
 	case 1:
-	Vector3 position1=new Vector3(-450+pp,-30,-xx);
-	return position1;
+	return new Vector3(-450+pp,-30,-xx);
 	
 	case 2:
-	Vector3 position2=new Vector3(-310+pp,220,-xx);
-	return position2;
+	return new Vector3(-310+pp,220,-xx);
 
 	
 	case 3:
-	Vector3 position3=new Vector3(40+pp,240,-xx);
-	return position3;
+	return new Vector3(40+pp,240,-xx);
 	
 	case 4:
-	Vector3 position4=new Vector3(270+pp,220,-xx);
-	return position4;
+	return new Vector3(270+pp,220,-xx);
 
 	
 	case 5:
-	Vector3 position5=new Vector3(410+pp,-30,-xx);
-	return position5;
+	return new Vector3(410+pp,-30,-xx);
 	
 	case 6:
-	Vector3 position6=new Vector3(330+pp,-200,-xx);
-	return position6;
+	return new Vector3(330+pp,-200,-xx);
 	
 	default:
-	Vector3 position=new Vector3(0,0,0);
-	return position;
+	return new Vector3(0,0,0);
 	
 	}
    }
@@ -3199,35 +3186,27 @@ public class Main_script : MonoBehaviour
 	{
 	
 		case 0:
-		Vector3 position0=new Vector3(-250,-180,-1);
-		return position0;
+		return new Vector3(-250,-180,-1);
 		
 		case 1:
-		Vector3 position1=new Vector3(-450,100,-1);
-		return position1;
+		return new Vector3(-450,100,-1);
 		
 		case 2:
-		Vector3 position2=new Vector3(-410,240,-1);
-		return position2;
+		return new Vector3(-410,240,-1);
 		
 		case 3:
-		Vector3 position3=new Vector3(-55,280,-1);
-		return position3;
+		return new Vector3(-55,280,-1);
 
 		case 4:
-		Vector3 position4=new Vector3(390,240,-1);
-		return position4;
+		return new Vector3(390,240,-1);
 		
 		case 5:
-		Vector3 position5=new Vector3(430,100,-1);
-		return position5;
+		return new Vector3(430,100,-1);
 		
 		case 6:
-		Vector3 position6=new Vector3(230,-180,-1);
-		return position6;
+		return new Vector3(230,-180,-1);
 		default:
-		Vector3 position7=new Vector3(10,10,10);
-		return position7;
+		return new Vector3(10,10,10);
 	}
 	}
 	/// <summary>
@@ -3239,35 +3218,27 @@ public class Main_script : MonoBehaviour
 	{
 	
 		case 0:
-		Vector3 position0=new Vector3(-240,-220,-2);
-		return position0;
+		return new Vector3(-240,-220,-2);
 		
 		case 1:
-		Vector3 position1=new Vector3(-440,60,-2);
-		return position1;
+		return new Vector3(-440,60,-2);
 		
 		case 2:
-		Vector3 position2=new Vector3(-400,200,-2);
-		return position2;
+		return new Vector3(-400,200,-2);
 		
 		case 3:
-		Vector3 position3=new Vector3(-45,240,-2);
-		return position3;
+		return new Vector3(-45,240,-2);
 
 		case 4:
-		Vector3 position4=new Vector3(400,200,-2);
-		return position4;
+		return new Vector3(400,200,-2);
 		
 		case 5:
-		Vector3 position5=new Vector3(440,60,-2);
-		return position5;
+		return new Vector3(440,60,-2);
 		
 		case 6:
-		Vector3 position6=new Vector3(240,-220,-2);
-		return position6;
+		return new Vector3(240,-220,-2);
 		default:
-		Vector3 position7=new Vector3(10,10,10);
-		return position7;
+		return new Vector3(10,10,10);
 	}
 	}
 
@@ -3297,10 +3268,9 @@ public class Main_script : MonoBehaviour
 			
 			if (imageUrl.texture != null)  
             {    
-                TempImage = imageUrl.texture;
                // The object is looked up by name again when the download ends, so the seat object
                // must still exist under that name.
-               GameObject.Find(obj).renderer.material.mainTexture = TempImage;
+               GameObject.Find(obj).renderer.material.mainTexture = imageUrl.texture;
         		
             }
             else

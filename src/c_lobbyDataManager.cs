@@ -185,13 +185,9 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 	//init lobby values
 	void initLobbyValues(){
-		int l_minBuyIn = 0;
-		int l_maxBuyin = 0;
 		//initing of roomClass with details
 		for(int i=0;i<c_roomClass.Length-1;i++){
-			l_minBuyIn = g_buyInArray[i];
-			l_maxBuyin = g_buyOutArray[i];
-			c_roomClass[i] = new roomDetails("Holdem Poker",7,l_minBuyIn,l_maxBuyin,c_client.totalNoOfPlayers[i]);
+			c_roomClass[i] = new roomDetails("Holdem Poker",7,g_buyInArray[i],g_buyOutArray[i],c_client.totalNoOfPlayers[i]);
 		}
 		c_roomClass[c_roomClass.Length-1] = new roomDetails("Sunday Contest",7,g_buyInArray[7],g_buyOutArray[7],c_client.totalNoOfPlayers[7]);
 	}
@@ -203,15 +199,12 @@ public class c_lobbyDataManager : MonoBehaviour {
 		g_tableCollider = new GameObject[8];
 		Vector3 l_initPos = new Vector3(-167,53,-3);
 		Vector3 l_changePos = new Vector3(0,-29,0);
-		Vector3 l_initPos1 = new Vector3(65,56,-2);
-		Vector3 l_changePos1 = new Vector3(0,-29,0);
 		//looping for instantiating the collider
 		for(int i = 0;i<g_tableCollider.Length;i++){
 			g_tableCollider[i] = Instantiate(g_colliderPrefab,l_initPos,Quaternion.identity) as GameObject;
 			g_tableCollider[i].name = i.ToString();
 			g_tableCollider[i].renderer.enabled = false;
 			l_initPos += l_changePos;
-			l_initPos1 += l_changePos1;
 		}		
 	}
 
@@ -293,13 +286,11 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 	//Convert 20000 to 20K
 	string convertNumbers(int l_number){
-		int l_number1 = 0;
 		if(l_number < 1000){
 			return l_number.ToString();// return the number if lessthan 1k
 		}else{
 			// Integer division drops the remainder, so 1500 shows as "1K".
-			l_number1 = l_number/1000;
-			return l_number1.ToString() +"K";
+			return (l_number/1000).ToString() +"K";
 		}
 	}
 	/// <summary>
