@@ -28,7 +28,7 @@ public class c_chatManager : MonoBehaviour
 		initPrefab ();
 		
 		Vector3 l_chatPos = g_chatPos;
-		for (int l_arrayCount = 0; l_arrayCount < 4; l_arrayCount++) 
+		for (int l_arrayCount = 0; l_arrayCount < g_chat.Length; l_arrayCount++) 
 		{
 			g_chat [l_arrayCount] = gameObject.AddComponent<c_chat> ();
 			g_chat [l_arrayCount].initChat (g_prefab, g_textMeshPrefab, l_chatPos, g_avatarImage, string.Empty, string.Empty);
@@ -73,7 +73,7 @@ public class c_chatManager : MonoBehaviour
 	
 	public void hideChat ()
 	{
-		for (int l_arrayCount = 0; l_arrayCount < 4; l_arrayCount++) {
+		for (int l_arrayCount = 0; l_arrayCount < g_chat.Length; l_arrayCount++) {
 			g_chat [l_arrayCount].hideChat ();
 		}
 		g_isChatOn = false;
@@ -83,7 +83,7 @@ public class c_chatManager : MonoBehaviour
 	
 	public void displayChat ()
 	{
-		for (int l_arrayCount = 0; l_arrayCount < 4; l_arrayCount++) {
+		for (int l_arrayCount = 0; l_arrayCount < g_chat.Length; l_arrayCount++) {
 			g_chat [l_arrayCount].displayChat ();
 		}
 		g_isChatOn = true;
@@ -95,7 +95,7 @@ public class c_chatManager : MonoBehaviour
 	{
 		// Copies from the top down so each slot reads its neighbour before that neighbour is
 		// overwritten; the oldest message in slot 3 is discarded.
-		for (int l_arrayCount = 3; l_arrayCount > 0; l_arrayCount--) {
+		for (int l_arrayCount = g_chat.Length - 1; l_arrayCount > 0; l_arrayCount--) {
 			g_chat [l_arrayCount].updateName (g_chat [l_arrayCount - 1].readName ());
 			g_chat [l_arrayCount].updateMessage (g_chat [l_arrayCount - 1].readMessage ());
 		}

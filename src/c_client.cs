@@ -103,7 +103,7 @@ public class c_client : MonoBehaviour {
 		switch(request[0]){
 		case "Update":
 			string[] l_getPlayers = request[1].Split(',');
-			for(int i=0;i<16;i++){
+			for(int i=0;i<totalNoOfPlayers.Length;i++){
 				totalNoOfPlayers[i] = int.Parse(l_getPlayers[i]);
 				print("totalNoOfPlayers["+i+"]"+totalNoOfPlayers[i]);
 			}
@@ -169,7 +169,7 @@ public class c_client : MonoBehaviour {
 				return i;
 			}
 		}
-		if((l_text.StartsWith("Update|") ? l_text.Split(',').Length >= 16 : l_text.Split('|').Length >= 3) && !l_text.EndsWith(",") && !l_text.EndsWith("|")){
+		if((l_text.StartsWith("Update|") ? l_text.Split(',').Length >= totalNoOfPlayers.Length : l_text.Split('|').Length >= 3) && !l_text.EndsWith(",") && !l_text.EndsWith("|")){
 			return l_text.Length;
 		}
 		return -1;

@@ -196,7 +196,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 	void initColliders(){
 		// One collider per visible row; each is named by its row index, which the click handling
 		// reads.
-		g_tableCollider = new GameObject[8];
+		g_tableCollider = new GameObject[g_arraySize];
 		Vector3 l_initPos = new Vector3(-167,53,-3);
 		Vector3 l_changePos = new Vector3(0,-29,0);
 		//looping for instantiating the collider
