@@ -1423,10 +1423,10 @@ public class Main_script : MonoBehaviour
 		
 	//Spinner code End
 	
-	 int v = table_top_bet - my_bet;
-	 // v is the amount still owed to match the table top. Example: table top 60, my_bet 20, so v
-	 // is 40.
-	 if(v > 0 && balance > v)
+	 int call_amount = table_top_bet - my_bet;
+	 // call_amount is the amount still owed to match the table top. Example: table top 60, my_bet
+	 // 20, so call_amount is 40.
+	 if(call_amount > 0 && balance > call_amount)
 	 {
 	 
 	  // A ticked call toggle sends the call at once, with no button click.
@@ -1434,9 +1434,9 @@ public class Main_script : MonoBehaviour
 	 {
 	 
 	 // The old contribution is returned and the full new total is charged. Example: balance 500,
-	 // my_bet 20, v 40 gives balance 520, then my_bet 60, then balance 460.
+	 // my_bet 20, call_amount 40 gives balance 520, then my_bet 60, then balance 460.
 	 balance=balance+my_bet;
-	 my_bet=my_bet+v;
+	 my_bet=my_bet+call_amount;
 	 balance=balance-my_bet;
 	 display_buttons=0;
 	 
@@ -1466,11 +1466,11 @@ public class Main_script : MonoBehaviour
 
 	 
 	 
-	 else if(GUI.Button(new Rect(Screen.width/2-40,Screen.height-50,90,50),"Call:"+v.ToString(),myButtonStyle))
+	 else if(GUI.Button(new Rect(Screen.width/2-40,Screen.height-50,90,50),"Call:"+call_amount.ToString(),myButtonStyle))
 	 {
 	
 	 balance=balance+my_bet;
-	 my_bet=my_bet+v;
+	 my_bet=my_bet+call_amount;
 	 balance=balance-my_bet;
 	 display_buttons=0;
 	 
@@ -1553,7 +1553,7 @@ public class Main_script : MonoBehaviour
 	
 	}
 	
-	else if(v>0 && balance <= v)
+	else if(call_amount>0 && balance <= call_amount)
 	{
 		if(GUI.Button(new Rect(Screen.width/2-40,Screen.height-50,90,50),"All Inn",myButtonStyle))
 	     {
@@ -1574,7 +1574,7 @@ public class Main_script : MonoBehaviour
 				display_balance(balance,my_id);
 	     }
 	}
-	 else if (v == 0)
+	 else if (call_amount == 0)
 	 {
 	// A ticked check toggle sends the check at once, with no button click.
 	if(toggle_check)
@@ -2029,8 +2029,7 @@ public class Main_script : MonoBehaviour
   	break;
   	case "turn_change":
 	table_top_bet=Convert.ToInt32(Item.GetNumber("table_top"));
-	// This local turn_id hides the field of the same name. The field keeps its initial value.
-	int turn_id= Convert.ToInt32(Item.GetNumber("last_player"));
+	int last_player= Convert.ToInt32(Item.GetNumber("last_player"));
 		string last_status= Item.GetString("last_status");
 		// Any occupied slot sets resetNames, so names are redrawn on the next Update after every
 		// turn change.
@@ -2065,7 +2064,7 @@ public class Main_script : MonoBehaviour
 		}
 		// last_player is a seat id 0..6. Each case writes to the player number one higher, the
 		// same offset as Players_list.
-		switch(turn_id)
+		switch(last_player)
 		{
 			
 		case 0:
@@ -3251,26 +3250,26 @@ public class Main_script : MonoBehaviour
 		if(url!=string.Empty && url != null)
 		{
 			
-			WWW imageUrl = new WWW(url);
-			StartCoroutine(WaitForImageDownload(imageUrl,objName));
+			WWW www = new WWW(url);
+			StartCoroutine(WaitForImageDownload(www,objName));
 			
     	}
 	}
 	// Load the image from the given URL into a texture
-    private IEnumerator WaitForImageDownload(WWW imageUrl,string obj)
+    private IEnumerator WaitForImageDownload(WWW www,string obj)
     {
         // Yielding a WWW holds the coroutine until the request completes, whether it succeeds or
         // fails.
-        yield return imageUrl;
+        yield return www;
 
-        if(imageUrl.error == null)
+        if(www.error == null)
         {
 			
-			if (imageUrl.texture != null)  
+			if (www.texture != null)  
             {    
                // The object is looked up by name again when the download ends, so the seat object
                // must still exist under that name.
-               GameObject.Find(obj).renderer.material.mainTexture = imageUrl.texture;
+               GameObject.Find(obj).renderer.material.mainTexture = www.texture;
         		
             }
             else

@@ -12,7 +12,7 @@ public class c_accountManager : MonoBehaviour {
 
 	private GameObject g_textGameObject;
 
-	public void initAccoutManager () {
+	public void initAccountManager () {
 		loadTextMesh ();
 		initTextMeshes ();
 

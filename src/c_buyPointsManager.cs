@@ -174,10 +174,10 @@ public class c_buyPointsManager : MonoBehaviour
 			// the reply.
 			l_doc.XmlResolver = null;
 			l_doc.LoadXml (pointsWWW.text);
-			XmlNodeList l_user = l_doc.SelectNodes ("data/balance");
+			XmlNodeList l_balances = l_doc.SelectNodes ("data/balance");
 			// Every data/balance node is applied in order, so the last one wins; an empty node
 			// list leaves points unchanged, and a non-integer value makes int.Parse throw.
-			foreach (XmlNode l_balance in l_user) {
+			foreach (XmlNode l_balance in l_balances) {
 				c_globals.points = int.Parse (l_balance.InnerText);
 			}
 		} 

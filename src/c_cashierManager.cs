@@ -18,7 +18,7 @@ public class c_cashierManager : MonoBehaviour {
 	private GameObject g_TransferButton;
 
 	private Texture2D g_imgBuyPointsNormal;
-	private Texture2D g_imgButPointsActive;
+	private Texture2D g_imgBuyPointsActive;
 	private Texture2D g_imgTransferNormal;
 	private Texture2D g_imgTransferActive;
 	
@@ -127,7 +127,7 @@ public class c_cashierManager : MonoBehaviour {
 	}
 	
 	private void displayBuyPoints(){
-		g_BuyPointsButton.renderer.material.mainTexture = g_imgButPointsActive;
+		g_BuyPointsButton.renderer.material.mainTexture = g_imgBuyPointsActive;
 		g_isBuyPointsOn = true;
 		// manageBuyPoints runs before displayBuyPoints, so after the page opens and hides the
 		// buttons, displayBuyPoints shows them again alongside refresh.
@@ -155,7 +155,7 @@ public class c_cashierManager : MonoBehaviour {
 	private void loadResources(){
 		g_buttonPrefab = Resources.Load("Lobby/Prefabs/CashierButtonPrefab")as GameObject;
 		g_imgBuyPointsNormal = Resources.Load("Lobby/Textures/buyPointsButton")as Texture2D;
-		g_imgButPointsActive = Resources.Load("Lobby/Textures/buyPointsButtonActive")as Texture2D;
+		g_imgBuyPointsActive = Resources.Load("Lobby/Textures/buyPointsButtonActive")as Texture2D;
 		g_imgTransferNormal = Resources.Load("Lobby/Textures/transferButton")as Texture2D;
 		g_imgTransferActive = Resources.Load("Lobby/Textures/transferButtonActive")as Texture2D;
 	}

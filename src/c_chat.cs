@@ -3,8 +3,8 @@ using UnityEngine;
 public class c_chat : MonoBehaviour
 {
 	private GameObject prefab;
-	private TextMesh name;
-	private TextMesh message;
+	private TextMesh nameText;
+	private TextMesh messageText;
 	public void initChat (GameObject l_prefab, TextMesh l_textPrefab, Vector3 l_pos, Texture2D l_avatar, string l_name, string l_message)
 	{	
 		// Name sits 20 units above and message 2 below the slot origin, both shifted 25 units
@@ -12,29 +12,29 @@ public class c_chat : MonoBehaviour
 		Vector3 l_namePos = l_pos + new Vector3 (-25, 20, 0);
 		Vector3 l_messagePos = l_pos + new Vector3 (-25, -2, 0);
 		
-		name = (TextMesh)Instantiate (l_textPrefab, l_namePos, Quaternion.identity);
-		message = (TextMesh)Instantiate (l_textPrefab, l_messagePos, Quaternion.identity);
+		nameText = (TextMesh)Instantiate (l_textPrefab, l_namePos, Quaternion.identity);
+		messageText = (TextMesh)Instantiate (l_textPrefab, l_messagePos, Quaternion.identity);
 		
-		name.text = l_name;
-		name.name = "avatarName";
-		name.fontSize = 22;
+		nameText.text = l_name;
+		nameText.name = "avatarName";
+		nameText.fontSize = 22;
 		
-		message.color = Color.white;
-		message.text = l_message;
-		message.fontSize = 17;
-		message.name = "message";
+		messageText.color = Color.white;
+		messageText.text = l_message;
+		messageText.fontSize = 17;
+		messageText.name = "message";
 	}
 	
 	public void hideChat ()
 	{
-		name.renderer.enabled = false;
-		message.renderer.enabled = false;
+		nameText.renderer.enabled = false;
+		messageText.renderer.enabled = false;
 	}
 	
 	public void displayChat ()
 	{
-		name.renderer.enabled = true;
-		message.renderer.enabled = true;
+		nameText.renderer.enabled = true;
+		messageText.renderer.enabled = true;
 	}
 	
 	/// <summary>
@@ -44,58 +44,58 @@ public class c_chat : MonoBehaviour
 	public void updateMessage (string l_message)
 	{
 		// Reset to 17 first so the bounds measure the full-size text before the band is chosen.
-		message.fontSize = 17;
-		message.text = l_message;
+		messageText.fontSize = 17;
+		messageText.text = l_message;
 		
-		Bounds l_bounds = message.renderer.bounds;
-		print (" bounds = " + l_bounds.max.x + " Size = " + l_bounds.size.x + "Font size = " + message.fontSize);
+		Bounds l_bounds = messageText.renderer.bounds;
+		print (" bounds = " + l_bounds.max.x + " Size = " + l_bounds.size.x + "Font size = " + messageText.fontSize);
 		if (l_bounds.size.x > 420)
 		{
-			message.fontSize = 10;
+			messageText.fontSize = 10;
 		}
 		else if(l_bounds.size.x > 361)
 		{
-			message.fontSize = 11;
+			messageText.fontSize = 11;
 		}
 		else if(l_bounds.size.x > 301)
 		{
-			message.fontSize = 12;
+			messageText.fontSize = 12;
 		}
 		else if (l_bounds.size.x > 290)
 		{
-			message.fontSize = 13;
+			messageText.fontSize = 13;
 		}
 		else if (l_bounds.size.x > 270)
 		{
-			message.fontSize = 14;
+			messageText.fontSize = 14;
 		}
 		else if (l_bounds.size.x > 251)
 		{
-			message.fontSize = 15;
+			messageText.fontSize = 15;
 		}
 		else if(l_bounds.size.x > 230)
 		{
-			message.fontSize = 16;
+			messageText.fontSize = 16;
 		}
 		else
 		{
-			message.fontSize = 17;
+			messageText.fontSize = 17;
 		}
 	}
 	
 	public void updateName (string l_name)
 	{
-		name.text = l_name;
+		nameText.text = l_name;
 	}
 	
 	public string readName ()
 	{
-		return name.text;
+		return nameText.text;
 	}
 	
 	public string readMessage ()
 	{
-		return message.text;
+		return messageText.text;
 	}
 	
 }

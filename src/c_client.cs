@@ -259,15 +259,15 @@ public class c_client : MonoBehaviour {
 	/// Raises the wait avatar download event.
 	/// </summary>
 	/// <returns>The wait avatar download.</returns>
-	/// <param name="ImageUrl">Image URL.</param>
-	IEnumerator WaitForAvatarDownLoad(WWW ImageUrl)
+	/// <param name="www">The avatar request.</param>
+	IEnumerator WaitForAvatarDownLoad(WWW www)
 	{
-		yield return ImageUrl;
+		yield return www;
 		// check for errors
-		if (ImageUrl.error == null){
+		if (www.error == null){
 			// Both avatar flags are set only on a successful download, so the UI shows an avatar
 			// only after a texture exists.
-			c_globals.playerAvatarImage = ImageUrl.texture;
+			c_globals.playerAvatarImage = www.texture;
 			c_globals.isUserAvatarDisplayOnce = true;
 			c_globals.isUserAvatarGetOnce = true;
 		}

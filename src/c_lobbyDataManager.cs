@@ -16,7 +16,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 	GameObject g_colliderPrefab;
 	GameObject g_scrollPrefab;
 	GameObject g_scrollBar;
-	roomDetails[] c_roomClass;
+	roomDetails[] g_rooms;
 	GameObject g_textGameObject;
 	TextMesh g_textMeshPrefab;
 
@@ -52,7 +52,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 		// Order matters: values must exist before the text meshes are filled, and the text mesh
 		// template before any copies are made.
-		c_roomClass = new roomDetails[g_arraySize];	
+		g_rooms = new roomDetails[g_arraySize];	
 		//textmesh array..cause their is no method for reference
 		g_names = new TextMesh[g_arraySize];
 		g_minBuyIn = new TextMesh[g_arraySize];
@@ -80,7 +80,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 	}
 	//show lobby datas
 	public void displayLobby(){
-		for(int i = 0;i<c_roomClass.Length;i++){
+		for(int i = 0;i<g_rooms.Length;i++){
 			g_names[i].renderer.enabled = true;		
 			g_minBuyIn[i].renderer.enabled = true;	
 			g_playersActive[i].renderer.enabled  = true;
@@ -96,7 +96,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 	//hide lobby datas
 	public void hideLobby(){
-		for(int i = 0;i<c_roomClass.Length;i++){
+		for(int i = 0;i<g_rooms.Length;i++){
 			g_names[i].renderer.enabled = false;		
 			g_minBuyIn[i].renderer.enabled = false;	
 			g_playersActive[i].renderer.enabled  = false;
@@ -119,7 +119,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 		IsInsuffBalance = false;
 		// An index past the table count clears the selection, so a scrolled click beyond the list
 		// selects nothing.
-		if(l_selectedFieldNumber < c_roomClass.Length){//prevent errors by passing a range a value in the parameter
+		if(l_selectedFieldNumber < g_rooms.Length){//prevent errors by passing a range a value in the parameter
 			c_globals.minAmount = g_buyInArray[l_selectedFieldNumber];
 			c_globals.maxAmount = g_buyOutArray[l_selectedFieldNumber];
 			// The player must hold at least the table's maximum buy-in; with 100 points, even
@@ -156,7 +156,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 	//update active players
 	public void updateActivePlayers(){
 		if(c_client.isUpdatePlayerFlag){
-			for(int m=0;m<c_roomClass.Length;m++){
+			for(int m=0;m<g_rooms.Length;m++){
 				g_playersActive[m].text = c_client.totalNoOfPlayers[m].ToString();
 			}
 			c_client.isUpdatePlayerFlag = false;
@@ -185,11 +185,11 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 	//init lobby values
 	void initLobbyValues(){
-		//initing of roomClass with details
-		for(int i=0;i<c_roomClass.Length-1;i++){
-			c_roomClass[i] = new roomDetails("Holdem Poker",7,g_buyInArray[i],g_buyOutArray[i],c_client.totalNoOfPlayers[i]);
+		//initing of rooms with details
+		for(int i=0;i<g_rooms.Length-1;i++){
+			g_rooms[i] = new roomDetails("Holdem Poker",7,g_buyInArray[i],g_buyOutArray[i],c_client.totalNoOfPlayers[i]);
 		}
-		c_roomClass[c_roomClass.Length-1] = new roomDetails("Sunday Contest",7,g_buyInArray[7],g_buyOutArray[7],c_client.totalNoOfPlayers[7]);
+		g_rooms[g_rooms.Length-1] = new roomDetails("Sunday Contest",7,g_buyInArray[7],g_buyOutArray[7],c_client.totalNoOfPlayers[7]);
 	}
 
 	//init colliders
@@ -210,7 +210,7 @@ public class c_lobbyDataManager : MonoBehaviour {
 
 	//reset selected fields.make all them white
 	void resetSelectedFields(){
-		for(int i = 0;i<c_roomClass.Length;i++){//looping
+		for(int i = 0;i<g_rooms.Length;i++){//looping
 			g_names[i].renderer.material.color = Color.white;		
 			g_minBuyIn[i].renderer.material.color = Color.white;	
 			g_playersActive[i].renderer.material.color  = Color.white;
@@ -235,27 +235,26 @@ public class c_lobbyDataManager : MonoBehaviour {
 	void initData(){
 		//assign intial values
 		Vector3 l_pos = new Vector3(-550,263,-1);
-		Vector3 l_pos1 = new Vector3(475,0,0);
-		Vector3 l_pos2 = new Vector3(750,0,0);
-		Vector3 l_pos3 = new Vector3(850,0,0);
-		Vector3 l_pos4 = new Vector3(1100,0,0);
+		Vector3 l_enrolledOffset = new Vector3(475,0,0);
+		Vector3 l_buyInOffset = new Vector3(750,0,0);
+		Vector3 l_playersOffset = new Vector3(1100,0,0);
 		//instantiate the textmesh 
-		for(int i = 0;i<c_roomClass.Length;i++){
+		for(int i = 0;i<g_rooms.Length;i++){
 			g_names[i] = Instantiate (g_textMeshPrefab, l_pos, Quaternion.identity) as TextMesh;
-			g_names[i].text = c_roomClass[i].name;//Game Name			
+			g_names[i].text = g_rooms[i].name;//Game Name			
 			g_names[i].renderer.enabled = false;				
 			
-			g_minBuyIn[i] = Instantiate (g_textMeshPrefab, l_pos +l_pos2, Quaternion.identity) as TextMesh;
+			g_minBuyIn[i] = Instantiate (g_textMeshPrefab, l_pos +l_buyInOffset, Quaternion.identity) as TextMesh;
 			// The range is shown shortened, e.g. 20000 becomes "20K".
-			g_minBuyIn[i].text = convertNumbers(c_roomClass[i].minBuyIn)+" - "+convertNumbers(c_roomClass[i].maxBuyIn);//MinBuy In
+			g_minBuyIn[i].text = convertNumbers(g_rooms[i].minBuyIn)+" - "+convertNumbers(g_rooms[i].maxBuyIn);//MinBuy In
 			g_minBuyIn[i].renderer.enabled = false;
 			
-			g_playersActive[i] = Instantiate (g_textMeshPrefab, l_pos + l_pos4, Quaternion.identity) as TextMesh;
-			g_playersActive[i].text = c_roomClass[i].playersActive.ToString ();//Playing Players
+			g_playersActive[i] = Instantiate (g_textMeshPrefab, l_pos + l_playersOffset, Quaternion.identity) as TextMesh;
+			g_playersActive[i].text = g_rooms[i].playersActive.ToString ();//Playing Players
 			g_playersActive[i].renderer.enabled = false;
 			
-			g_enrolled[i] = Instantiate (g_textMeshPrefab, l_pos + l_pos1, Quaternion.identity) as TextMesh;
-			g_enrolled[i].text = c_roomClass[i].enrolled.ToString();//enrolled players
+			g_enrolled[i] = Instantiate (g_textMeshPrefab, l_pos + l_enrolledOffset, Quaternion.identity) as TextMesh;
+			g_enrolled[i].text = g_rooms[i].enrolled.ToString();//enrolled players
 			g_enrolled[i].renderer.enabled = false;
 			//change y
 			l_pos.y -=68.5f;

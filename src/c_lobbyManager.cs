@@ -54,7 +54,7 @@ public class c_lobbyManager : MonoBehaviour
     private int g_buttonOffset = 20;
 
     private string[] g_buttonText = new string[]{"Lobby","Account","Cashier","Play For Fun"};
-    private bool g_isLobbyWIndowOn;
+    private bool g_isLobbyWindowOn;
     private bool g_isAccountWindowOn;
     private bool g_isCashierWindowOn;
 
@@ -84,7 +84,7 @@ public class c_lobbyManager : MonoBehaviour
         // Sub managers are initialised before resetDisplays, which calls their hide methods.
         g_lobby.initLobbyDataManager();
         g_cashier.initCashierManager();
-        g_account.initAccoutManager();
+        g_account.initAccountManager();
         g_newsletter.initNewsletter();
         g_chat.initChat();
         g_buyIn.initBuyIn();
@@ -117,7 +117,7 @@ public class c_lobbyManager : MonoBehaviour
 						g_userAvatarImgObj.SetActive(true);
 						c_globals.isUserAvatarDisplayOnce = false;
 				}
-				if (g_isLobbyWIndowOn)
+				if (g_isLobbyWindowOn)
         {
             g_lobby.manageLobbyDataManager();
             g_newsletter.displayNewsletter();
@@ -191,7 +191,7 @@ public class c_lobbyManager : MonoBehaviour
         {
             case c_globals.lobbyScreen.MainLobby:
                 g_lobby.displayLobby();
-                g_isLobbyWIndowOn = true;
+                g_isLobbyWindowOn = true;
                 g_lobbyButtons[0].selectButton();
                 g_userNameText.text = c_globals.userName;
                 g_userPointsText.text = c_globals.points.ToString();
@@ -211,7 +211,7 @@ public class c_lobbyManager : MonoBehaviour
             // isBackBuyIn, which unlocks it again.
             case c_globals.lobbyScreen.BuyIn:
                 c_globals.isGameSelected = false;
-                g_isLobbyWIndowOn = false;
+                g_isLobbyWindowOn = false;
                 c_globals.isInputLocked = true;
                 g_buyIn.showBuyIn(c_globals.minAmount,c_globals.maxAmount);
           break;
@@ -219,7 +219,7 @@ public class c_lobbyManager : MonoBehaviour
             // it except leaving the buy-in dialog.
             case c_globals.lobbyScreen.Error:
                 c_globals.isInputLocked = true;
-                g_isLobbyWIndowOn = false;
+                g_isLobbyWindowOn = false;
                 g_error.showError();
           break;
           default:
@@ -305,12 +305,12 @@ public class c_lobbyManager : MonoBehaviour
     {
         g_textGameObject = new GameObject("TextObject");
         g_textMeshPrefab = g_textGameObject.AddComponent<TextMesh>();
-        Font g_raspoutine = Resources.Load("Lobby/Fonts/Raspoutine") as Font;
-        g_textMeshPrefab.font = g_raspoutine;
+        Font l_font = Resources.Load("Lobby/Fonts/Raspoutine") as Font;
+        g_textMeshPrefab.font = l_font;
         g_textMeshPrefab.characterSize = 12;
         g_textMeshPrefab.alignment = TextAlignment.Center;
         g_textMeshPrefab.anchor = TextAnchor.MiddleCenter;
-        g_textMeshPrefab.renderer.material = g_raspoutine.material;
+        g_textMeshPrefab.renderer.material = l_font.material;
     }
 
     private void loadResources()

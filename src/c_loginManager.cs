@@ -8,7 +8,7 @@ public class c_loginManager : MonoBehaviour {
 	private c_notificationsManager g_notification;
 	public  GUISkin g_customSkin;
 	//private resources
-	private c_updateApplication g_upate;
+	private c_updateApplication g_update;
 	private Texture2D g_imgLoginButton;
 	private Texture2D g_imgLoginBg;
 	private Texture2D g_imgSignUpButton;
@@ -229,32 +229,32 @@ public class c_loginManager : MonoBehaviour {
 				XmlNode l_User_Status = l_doc.SelectSingleNode("data/status");
 				if(l_User_Status.InnerText =="ok")
 				{
-					XmlNodeList l_user = l_doc.SelectNodes("data/uid");
+					XmlNodeList l_nodes = l_doc.SelectNodes("data/uid");
                 
-					foreach (XmlNode l_id in l_user) 
+					foreach (XmlNode l_id in l_nodes) 
 					{
 						c_globals.loginId=int.Parse(l_id.InnerText);
 					}
-					l_user = l_doc.SelectNodes("data/offer_flag");
-					foreach (XmlNode l_flag in l_user) 
+					l_nodes = l_doc.SelectNodes("data/offer_flag");
+					foreach (XmlNode l_flag in l_nodes) 
 					{
 						if(l_flag.InnerText=="0")
 						{
 							g_isNotification=true;
-							XmlNodeList l_player = l_doc.SelectNodes("data/offer_points");
-							foreach (XmlNode l_points in l_player) 
+							XmlNodeList l_offerPoints = l_doc.SelectNodes("data/offer_points");
+							foreach (XmlNode l_points in l_offerPoints) 
 							{
 								c_globals.rewardAmount=int.Parse(l_points.InnerText);
 							}
 						}
 					}
-					l_user = l_doc.SelectNodes("data/point_balance");
-					foreach (XmlNode l_points in l_user) 
+					l_nodes = l_doc.SelectNodes("data/point_balance");
+					foreach (XmlNode l_points in l_nodes) 
 					{
 						c_globals.points=int.Parse(l_points.InnerText);
 					}
-					l_user = l_doc.SelectNodes("data/email");
-					foreach (XmlNode l_email in l_user) 
+					l_nodes = l_doc.SelectNodes("data/email");
+					foreach (XmlNode l_email in l_nodes) 
 					{
 						c_globals.email=l_email.InnerText;
 					}
@@ -268,8 +268,8 @@ public class c_loginManager : MonoBehaviour {
 						print("Image URL = "+imgUrl);
 						StartCoroutine(WaitForAvatarDownLoad(wwwImg));
 					}
-					l_user = l_doc.SelectNodes("data/status");
-					foreach (XmlNode l_status in l_user) 
+					l_nodes = l_doc.SelectNodes("data/status");
+					foreach (XmlNode l_status in l_nodes) 
 					{
 						if(l_status.InnerText =="ok")
 						{
@@ -346,12 +346,12 @@ public class c_loginManager : MonoBehaviour {
 		}
 	}
 	////
-	IEnumerator WaitForAvatarDownLoad(WWW ImageUrl)
+	IEnumerator WaitForAvatarDownLoad(WWW www)
 	{
-		yield return ImageUrl;
-		if (ImageUrl.error == null) 
+		yield return www;
+		if (www.error == null) 
 		{
-			c_globals.playerAvatarImage = ImageUrl.texture;
+			c_globals.playerAvatarImage = www.texture;
 			c_globals.isUserAvatarDisplayOnce=true;
 			c_globals.isUserAvatarGetOnce=true;
 			g_isFetchedData=true;
@@ -439,7 +439,7 @@ public class c_loginManager : MonoBehaviour {
 		g_menu = gameObject.GetComponent<c_menuManager>();
 		g_textField  = gameObject.GetComponent<c_textField>();
 		g_notification = gameObject.GetComponent<c_notificationsManager>();
-		g_upate = gameObject.GetComponent<c_updateApplication>();
+		g_update = gameObject.GetComponent<c_updateApplication>();
 		loadingPage = GameObject.Find("LoadingPage2");
 		g_imgLoading = Resources.Load ("Lobby/Textures/imgLoading") as Texture2D;
 		g_textFieldColliderPrefab = Resources.Load("Lobby/Prefabs/textFieldColliderPrefab") as GameObject;

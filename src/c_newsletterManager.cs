@@ -47,8 +47,8 @@ public class c_newsletterManager : MonoBehaviour
     void downloadNewsletter()
     {
         string l_url = "http://lobby-server.example/uploads/newsLetter.png";
-        WWW url = new WWW(l_url);
-        StartCoroutine(getImage(url));
+        WWW www = new WWW(l_url);
+        StartCoroutine(getImage(www));
     }
 
     IEnumerator getImage(WWW www)

@@ -115,8 +115,8 @@ public class c_notificationsManager : MonoBehaviour {
     void downloadNotification()
     {
         string l_url = "http://lobby-server.example/uploads/imgNotification.png";
-        WWW url = new WWW(l_url);
-        StartCoroutine(getImage(url));
+        WWW www = new WWW(l_url);
+        StartCoroutine(getImage(www));
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ public class c_signUpManager : MonoBehaviour
         if (c_globals.isSignUpPressed && checkValidity())
         {
             c_globals.userName = g_username;
-            sendLoginDataToServer(g_username, g_password, g_email);
+            sendSignUpDataToServer(g_username, g_password, g_email);
         }
         
         if (c_globals.isbackSignUpPressed)
@@ -238,7 +238,7 @@ public class c_signUpManager : MonoBehaviour
     /// <summary>
     /// g_isPostingData blocks repeat posts until WaitForRequest resets it on an error reply.
     /// </summary>
-    private void sendLoginDataToServer(string l_userName, string l_password, string l_email)
+    private void sendSignUpDataToServer(string l_userName, string l_password, string l_email)
     {
         if (!g_isPostingData)
         {
@@ -345,9 +345,9 @@ public class c_signUpManager : MonoBehaviour
 				// XML that does not parse throws an exception here, which ends the coroutine with
 				// the loading screen still shown.
 				l_doc.LoadXml(www.text);
-				XmlNodeList l_user = l_doc.SelectNodes("data/status");
+				XmlNodeList l_statuses = l_doc.SelectNodes("data/status");
 				
-				foreach(XmlNode l_status in l_user)
+				foreach(XmlNode l_status in l_statuses)
 				{
 					if(l_status.InnerText == "ok")
 					{
@@ -500,9 +500,9 @@ public class c_signUpManager : MonoBehaviour
         Vector3 l_textPos4 = new Vector3(-g_textOffsetX, -123f, -1f);
         Vector3 l_textPosError = new Vector3(-250f, -185f, -1f);
 
-        Vector3 l_zero = new Vector3(0f, 0f, -5f);
+        Vector3 l_loadingPos = new Vector3(0f, 0f, -5f);
 
-        g_loading = initPrefab(g_quadPrefab, l_zero, g_imgLoading, "Loading");
+        g_loading = initPrefab(g_quadPrefab, l_loadingPos, g_imgLoading, "Loading");
         g_signUpBg = initPrefab(g_quadPrefab, Vector3.zero, g_imgSignUpBg, "LoginBg");
         g_signUpButton = initPrefab(g_buttonPrefab, g_signUpButtonPos, g_imgSignUpButton, "SignUp");
 
@@ -575,15 +575,15 @@ public class c_signUpManager : MonoBehaviour
         g_textGameObject = new GameObject("TextObject");
         g_textMeshPrefab = g_textGameObject.AddComponent<TextMesh>();
 
-        Font g_ArialFont = Resources.Load("Lobby/Fonts/AUBREY") as Font;
-        g_textMeshPrefab.font = g_ArialFont;
+        Font l_font = Resources.Load("Lobby/Fonts/AUBREY") as Font;
+        g_textMeshPrefab.font = l_font;
         g_textMeshPrefab.characterSize = 1f;
         g_textMeshPrefab.lineSpacing = 0f;
         g_textMeshPrefab.fontSize = 35;
 
         g_textMeshPrefab.alignment = TextAlignment.Left;
         g_textMeshPrefab.anchor = TextAnchor.MiddleLeft;
-        g_textMeshPrefab.renderer.material = g_ArialFont.material;
+        g_textMeshPrefab.renderer.material = l_font.material;
     }
 
     GameObject initPrefab(GameObject l_prefab, Vector3 l_pos, Texture2D l_texture, string l_name)

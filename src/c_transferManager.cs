@@ -134,14 +134,14 @@ public class c_transferManager : MonoBehaviour
     /// Waits for avatar down load.
     /// </summary>
     /// <returns>The for avatar down load.</returns>
-    /// <param name="ImageUrl">Image URL.</param>
-    private IEnumerator WaitForAvatarDownLoad(WWW ImageUrl)
+    /// <param name="www">The avatar request.</param>
+    private IEnumerator WaitForAvatarDownLoad(WWW www)
     {
-        yield return ImageUrl;
+        yield return www;
 
-        if (ImageUrl.error == null)
+        if (www.error == null)
         {
-            c_globals.playerAvatarImage = ImageUrl.texture;
+            c_globals.playerAvatarImage = www.texture;
             c_globals.isUserAvatarDisplayOnce = true;
             c_globals.isUserAvatarGetOnce = true;
         }

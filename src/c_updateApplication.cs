@@ -47,9 +47,9 @@ public class c_updateApplication : MonoBehaviour
             l_doc.LoadXml(www.text);
 
 
-            XmlNodeList l_user = l_doc.SelectNodes("data/version");
+            XmlNodeList l_versions = l_doc.SelectNodes("data/version");
 
-            foreach (XmlNode l_version in l_user)
+            foreach (XmlNode l_version in l_versions)
             {
                 float l_serverVersion = float.Parse(l_version.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 
